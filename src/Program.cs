@@ -6,6 +6,7 @@ namespace TriggerFrenzyPaintball
         {
             using (Game1 game = new Game1())
             {
+                game.Components.Add(new MouseTouchPanel(game));
                 game.Run();
             }
         }

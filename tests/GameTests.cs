@@ -1,10 +1,13 @@
 using System;
 using System.Collections.Concurrent;
+using System.Collections.Generic;
+using System.Linq;
 using System.Reflection;
 using System.Runtime.InteropServices;
 using System.Runtime.ExceptionServices;
 using System.Threading;
 using Microsoft.Xna.Framework;
+using Microsoft.Xna.Framework.Input.Touch;
 using Xunit;
 
 [assembly: CollectionBehavior(DisableTestParallelization = true)]
@@ -39,9 +42,28 @@ namespace TriggerFrenzyPaintball
             error?.Throw();
         }
 
-        static T Field<T>(Game1 game, string name)
+        static T Field<T>(object owner, string name)
         {
-            return (T)typeof(Game1).GetField(name, BindingFlags.NonPublic | BindingFlags.Instance).GetValue(game);
+            return (T)owner.GetType().GetField(name, BindingFlags.NonPublic | BindingFlags.Instance).GetValue(owner);
+        }
+
+        static void Touch(TouchLocationState state)
+        {
+            typeof(TouchPanel).GetMethod("AddEvent", BindingFlags.Static | BindingFlags.NonPublic, null,
+                new[] { typeof(int), typeof(TouchLocationState), typeof(Vector2) }, null)
+                .Invoke(null, new object[] { 0, state, new Vector2(400, 300) });
+        }
+
+        static void RunUntilSecondEnds(Game1 game)
+        {
+            for (int frame = 0; frame < 100; frame++)
+            {
+                float before = Field<float>(game, "timeLeft");
+                game.RunOneFrame();
+                if (Field<float>(game, "timeLeft") > before)
+                    return;
+            }
+            Assert.Fail("no second ended within 100 frames");
         }
 
         [Fact]
@@ -55,6 +77,57 @@ namespace TriggerFrenzyPaintball
 
                 Assert.Equal(0, Field<PointCounter>(game, "shotsFired").GetPoints());
                 Assert.Equal(0, Field<PointCounter>(game, "shotsPerSec").GetPoints());
+            });
+        }
+
+        [Fact]
+        public void EachNewTouchFiresOnce()
+        {
+            OnGameThread(() =>
+            {
+                Game1 game = new Game1();
+                game.RunOneFrame();
+                Player player = Field<List<BaseSprite>>(game, "objects").OfType<Player>().Single();
+
+                Touch(TouchLocationState.Pressed);
+                game.RunOneFrame();
+                Assert.Equal(1, Field<int>(player, "shoot"));
+                for (int i = 0; i < 3; i++)
+                    game.RunOneFrame();
+                Touch(TouchLocationState.Released);
+                game.RunOneFrame();
+
+                Assert.Equal(0, Field<int>(player, "shoot"));
+                Assert.Equal(1, Field<PointCounter>(game, "shotsFired").GetPoints());
+                Splat splat = Field<Splat>(game, "splat");
+                SplatMark mark = Assert.Single(Field<List<SplatMark>>(splat, "splats"));
+                Assert.InRange(mark.pos.X, splat.Pos.X, splat.Pos.X + 139);
+                Assert.InRange(mark.pos.Y, splat.Pos.Y, splat.Pos.Y + 209);
+            });
+        }
+
+        [Fact]
+        public void ShotsPerSecondShowsTheTapsOfTheSecondJustEnded()
+        {
+            OnGameThread(() =>
+            {
+                Game1 game = new Game1();
+                RunUntilSecondEnds(game);
+                PointCounter shotsPerSec = Field<PointCounter>(game, "shotsPerSec");
+
+                for (int i = 0; i < 3; i++)
+                {
+                    Touch(TouchLocationState.Pressed);
+                    game.RunOneFrame();
+                    Touch(TouchLocationState.Released);
+                    game.RunOneFrame();
+                }
+                Assert.Equal(0, shotsPerSec.GetPoints());
+
+                RunUntilSecondEnds(game);
+                Assert.Equal(3, shotsPerSec.GetPoints());
+                RunUntilSecondEnds(game);
+                Assert.Equal(0, shotsPerSec.GetPoints());
             });
         }
 
