@@ -43,14 +43,14 @@ namespace TriggerFrenzyPaintball
             // A blank 140 by 210 texture; Splat only uses its size as the area where marks land.
             Texture2D splatTex = new Texture2D(GraphicsDevice, 140, 210);
             string[] playerAssets = { "img/player", "img/player_poff" };
-            string[] splatAssest = { "img/splat_green", "img/splat_red", "img/splat_purple", "img/splat_yellow" };
+            string[] splatAssets = { "img/splat_green", "img/splat_red", "img/splat_purple", "img/splat_yellow" };
 
             // List order is draw order: background first, then bunker, player and splats on top.
             objects.Add(new Background());
             objects.Add(new Bunker("img/bunker", new Vector2(screenWidth / 5 * 2.3f, screenHeight / 5)));
             objects.Add(new Player(playerAssets, new Vector2(0, screenHeight - 168)));
             // Offset 10 right and 33 down from the bunker position so marks land on the bunker.
-            objects.Add(splat = new Splat(splatTex, splatAssest, new Vector2(screenWidth / 5 * 2.3f + 10, screenHeight / 5 + 33)));
+            objects.Add(splat = new Splat(splatTex, splatAssets, new Vector2(screenWidth / 5 * 2.3f + 10, screenHeight / 5 + 33)));
 
             shotsFired = new PointCounter(new Vector2(screenWidth - 200, 15), "Shots fired: ");
             shotsPerSec = new PointCounter(new Vector2(screenWidth - 200, 40), "Current BPS: ");
