@@ -13,9 +13,9 @@ namespace TriggerFrenzyPaintball
         /// </summary>
         private int shoot;
 
-        public Player(string[] asset, Vector2 pos) : base(asset[0], pos)
+        public Player(string[] assets, Vector2 pos) : base(assets[0], pos)
         {
-            shotAsset = asset[1];
+            shotAsset = assets[1];
         }
 
         public void Shoot()
